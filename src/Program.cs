@@ -95,7 +95,8 @@ namespace Updater
             }
         }
         /// <summary>
-        /// Tries up to 5 times, one second apart, retrying only on UnauthorizedAccessException. If
+        /// Tries up to 5 times, one second apart, retrying on UnauthorizedAccessException or on an
+        /// IOException from a file still open by another process. If
         /// every try fails it returns quietly, and the following File.Move then throws.
         /// </summary>
         private static void TryDeleteFile(string file)
@@ -107,7 +108,7 @@ namespace Updater
                     File.Delete(file);
                     break;
                 }
-                catch (UnauthorizedAccessException)
+                catch (Exception ex) when (ex is UnauthorizedAccessException || ex is IOException)
                 {
                     debugOutput.Append("File was locked. Wait a second\r\n");
                     Thread.Sleep(1000);
