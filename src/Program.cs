@@ -49,37 +49,37 @@ namespace Updater
             debugOutput.Append("Start moving\r\n");
             try
             {
-                int num = 0;
-                int num2 = arguments.Length / 2;
-                for (int i = 0; i < num2; i++)
+                int argumentIndex = 0;
+                int pairCount = arguments.Length / 2;
+                for (int i = 0; i < pairCount; i++)
                 {
                     debugOutput.Append(string.Format("Moving set {0}\r\n", i));
-                    string text = rootFolder + arguments[num];
-                    string text2 = rootFolder + arguments[num + 1];
-                    num += 2;
-                    debugOutput.Append("Input: " + text + "\r\n");
-                    debugOutput.Append("Output: " + text2 + "\r\n");
-                    if (File.Exists(text))
+                    string inputFile = rootFolder + arguments[argumentIndex];
+                    string outputFile = rootFolder + arguments[argumentIndex + 1];
+                    argumentIndex += 2;
+                    debugOutput.Append("Input: " + inputFile + "\r\n");
+                    debugOutput.Append("Output: " + outputFile + "\r\n");
+                    if (File.Exists(inputFile))
                     {
                         // File.Move throws if the destination exists, so the old file must be
                         // removed first.
-                        if (File.Exists(text2))
+                        if (File.Exists(outputFile))
                         {
                             debugOutput.Append("File to be deleted exists\r\n");
-                            Program.TryDeleteFile(text2);
+                            Program.TryDeleteFile(outputFile);
                             debugOutput.Append("File was deleted\r\n");
                         }
                         else
                         {
-                            debugOutput.Append(text2 + " should have been deleted, but it does not exist\r\n");
+                            debugOutput.Append(outputFile + " should have been deleted, but it does not exist\r\n");
                         }
                         debugOutput.Append("Input file exists\r\n");
-                        File.Move(text, text2);
-                        debugOutput.Append("Input file " + text + " was moved to output file " + text2 + "\r\n");
+                        File.Move(inputFile, outputFile);
+                        debugOutput.Append("Input file " + inputFile + " was moved to output file " + outputFile + "\r\n");
                     }
                     else
                     {
-                        debugOutput.Append("Input file " + text + " did NOT exist???\r\n");
+                        debugOutput.Append("Input file " + inputFile + " did NOT exist???\r\n");
                     }
                 }
                 debugOutput.Append("Launching game\r\n");
