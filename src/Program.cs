@@ -34,7 +34,7 @@ namespace Updater
             {
                 debugOutput.Append("Opening launcher\r\n");
                 ExceptionLogger.Log(debugOutput.ToString());
-                Process.Start("BlockStarPlanet_Launcher.exe");
+                Process.Start(Constants.LAUNCHER_NAME);
                 return;
             }
             debugOutput.Append("Updating files\r\n");
@@ -83,7 +83,7 @@ namespace Updater
                     }
                 }
                 debugOutput.Append("Launching game\r\n");
-                Process.Start("BlockStarPlanet.exe", "SecretThingOmgSoHardToGuess");
+                Process.Start(Constants.GAME_NAME, Constants.GAME_ARGUMENT);
                 // The log is written only after every pair is handled, or from the catch below.
                 ExceptionLogger.Log(debugOutput.ToString());
             }
